@@ -283,6 +283,7 @@ public class IntegrationManager : MonoBehaviour
 		}
 		if (hasInappPurchases)
 		{
+			UM_InAppPurchaseManager.Client.OnBillingConnectFinishedAction = (Action<UM_BillingConnectionResult>)Delegate.Combine(UM_InAppPurchaseManager.Client.OnBillingConnectFinishedAction, new Action<UM_BillingConnectionResult>(OnConnectFinished));
 			UM_InAppPurchaseManager.Client.Connect();
 			// This registration covers results that arrive before any purchase method is called.
 			UM_InAppPurchaseManager.Client.OnPurchaseFinished = (Action<UM_PurchaseResult>)Delegate.Combine(UM_InAppPurchaseManager.Client.OnPurchaseFinished, new Action<UM_PurchaseResult>(OnPurchaseFlowFinishedAction));
@@ -298,6 +299,7 @@ public class IntegrationManager : MonoBehaviour
 			ChartboostSDK.Chartboost.didCacheRewardedVideo = (Action<ChartboostSDK.CBLocation>)Delegate.Combine(ChartboostSDK.Chartboost.didCacheRewardedVideo, new Action<ChartboostSDK.CBLocation>(didCacheRewardedVideo));
 			ChartboostSDK.Chartboost.shouldDisplayRewardedVideo = (Func<ChartboostSDK.CBLocation, bool>)Delegate.Combine(ChartboostSDK.Chartboost.shouldDisplayRewardedVideo, new Func<ChartboostSDK.CBLocation, bool>(shouldDisplayRewardedVideo));
 			ChartboostSDK.Chartboost.didCompleteRewardedVideo = (Action<ChartboostSDK.CBLocation, int>)Delegate.Combine(ChartboostSDK.Chartboost.didCompleteRewardedVideo, new Action<ChartboostSDK.CBLocation, int>(didCompleteRewardedVideo));
+			ChartboostSDK.Chartboost.didDisplayRewardedVideo = (Action<ChartboostSDK.CBLocation>)Delegate.Combine(ChartboostSDK.Chartboost.didDisplayRewardedVideo, new Action<ChartboostSDK.CBLocation>(didDisplayRewardedVideo));
 		}
 		// Connect is called only when services are enabled and not already connected.
 		if (hasServices && UM_GameServiceManager.Instance.ConnectionSate != UM_ConnectionState.CONNECTED)

@@ -19,6 +19,8 @@ public class LeaderBoardManager : MonoBehaviour {
 		if (hasServices) {
 			UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
 			UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
+			GameCenterManager.OnAuthFinished += OnAuthFinished;
+			GameCenterManager.OnScoreSubmitted += OnScoreSubmitted;
 		}
 	}
 

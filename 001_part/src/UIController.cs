@@ -138,9 +138,9 @@ public class UIController : MonoBehaviour {
 	{
 		Gameplay.SetActive(false);
 		GameFail.SetActive(true);
-		Target.text = GameManager.Instance.levelManager[GameManager.Instance.getCurrentLevel()].EnemyCount.ToString();
-		Headshot.text = GameManager.Instance.CurrentKillCount.ToString();
-		Score.text = PlayerPrefs.GetInt("PlayerGameScore").ToString ();
+		FailTarget.text = GameManager.Instance.levelManager[GameManager.Instance.getCurrentLevel()].EnemyCount.ToString();
+		FailHeadshot.text = GameManager.Instance.CurrentKillCount.ToString();
+		FailRewards.text = PlayerPrefs.GetInt("PlayerGameScore").ToString ();
 	
 			FailTip.text = "You need to kill all enemies Quickly.";
 

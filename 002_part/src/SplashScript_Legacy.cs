@@ -2,6 +2,7 @@ using UnityEngine;
 [System.Serializable]
 public partial class SplashScript_Legacy : MonoBehaviour
 {
+    public Transform splash;
     public SplashScript_Legacy()
     {
     }

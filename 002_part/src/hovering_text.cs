@@ -3,6 +3,20 @@ using System;
 [Serializable]
 public partial class hovering_text : MonoBehaviour
 {
+    public Transform target;
+    public Vector3 offset;
+    public bool clampToScreen;
+    public float clampBorderSize;
+    public bool useMainCamera;
+    public Camera cameraToUse;
+    public GameObject Child;
+    public float widthMul;
+    public float scaleFactor;
+    public float scaleFactorY;
+    private Camera cam;
+    private Transform thisTransform;
+    private Transform camTransform;
+    private float temp;
     /// <summary>
     /// Defaults: one unit above the target, a 5% screen margin when clamping, and the main camera.
     /// </summary>
@@ -69,7 +83,7 @@ public partial class hovering_text : MonoBehaviour
     {
         UnityEngine.Debug.Log((object)"Visisble");
     }
-    public virtual void OnBecameInVisible()
+    public virtual void OnBecameInvisible()
     {
         UnityEngine.Debug.Log((object)"InVisisble");
     }
