@@ -19,6 +19,10 @@ public static class GameScene
 		SA.Common.Pattern.Singleton<AndroidNotificationManager>.Instance.LaunchNotificationId = launchNotificationId;
 		AndroidInAppPurchaseManager.Client.Inventory.Products.Add(new AndroidProductDetails { SKU = "coins_pack", LocalizedPrice = "$0.99" });
 		AndroidInAppPurchaseManager.Client.Inventory.Products.Add(new AndroidProductDetails { SKU = "remove_ads", LocalizedPrice = "$2.99" });
+		// The level's rewards, as the level-select code outside these scripts writes them.
+		PlayerPrefs.SetInt("XpRewards", 150);
+		PlayerPrefs.SetInt("CashRewards", 500);
+		PlayerPrefs.SetInt("GoldRewards", 20);
 		EngineHost.OnSceneLoad = name => Build();
 		Build();
 	}

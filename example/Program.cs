@@ -39,26 +39,28 @@ static void Run(string[] words)
 			foreach (var text in EngineHost.Scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Text>()).Where(t => t != null)) Console.WriteLine($"{PathOf(text.transform)}: {text.text}");
 			return;
 		case "set":
-			var (owner, field) = Find(words[1]);
-			var info = owner.GetType().GetField(field);
+			var (owner, type, field) = Find(words[1]);
+			var info = type.GetField(field);
 			info.SetValue(owner, Convert(words[2], info.FieldType));
 			return;
 	}
-	var (component, name) = Find(words[0]);
+	var (component, componentType, name) = Find(words[0]);
 	var given = words.Skip(1).ToArray();
-	var method = component.GetType().GetMethods().First(m => m.Name == name && m.GetParameters().Length >= given.Length && m.GetParameters().Count(p => !p.IsOptional) <= given.Length);
+	var method = componentType.GetMethods().First(m => m.Name == name && m.GetParameters().Length >= given.Length && m.GetParameters().Count(p => !p.IsOptional) <= given.Length);
 	var values = method.GetParameters().Select((p, i) => i < given.Length ? Convert(given[i], p.ParameterType) : p.DefaultValue).ToArray();
 	var result = method.Invoke(component, values);
 	if (method.ReturnType != typeof(void)) Console.WriteLine(result);
 }
 
-// The scene's component of the named type, and the member named after the dot.
-static (Component, string) Find(string typeAndMember)
+// The scene's component of the named type (none for a stand-in's static member), the type, and
+// the member named after the dot.
+static (Component, Type, string) Find(string typeAndMember)
 {
 	var parts = typeAndMember.Split('.');
 	var type = typeof(IntegrationManager).Assembly.GetTypes().First(t => t.Name == parts[0]);
+	if (!typeof(Component).IsAssignableFrom(type)) return (null, type, parts[1]);
 	var component = (Component)UnityEngine.Object.FindObjectOfType(type) ?? throw new Exception("no active " + parts[0] + " in the scene");
-	return (component, parts[1]);
+	return (component, type, parts[1]);
 }
 
 static object Convert(string value, Type type)

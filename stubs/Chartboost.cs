@@ -1,5 +1,6 @@
 // Stand-in for the Chartboost SDK (ChartboostSDK): caches an interstitial and a rewarded video once
-// initialized, shows them and reports through the public static delegates.
+// initialized, shows them and reports through the public static delegates. The host or a test may
+// leave the network with no ad to give (noFill).
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +17,8 @@ namespace ChartboostSDK
 		public static Action<CBLocation> didDismissRewardedVideo, didCloseRewardedVideo, didClickRewardedVideo, didCacheRewardedVideo, didDisplayRewardedVideo, didCloseInterstitial;
 		public static Func<CBLocation, bool> shouldDisplayRewardedVideo;
 		public static Action<CBLocation, int> didCompleteRewardedVideo;
+		/// <summary>Set by the host or a test: the network has no ad to give.</summary>
+		public static bool noFill;
 		// The reward that the app's dashboard sets for a completed video.
 		const int reward = 10;
 		static bool initialized;
@@ -46,20 +49,21 @@ namespace ChartboostSDK
 			didCacheRewardedVideo?.Invoke(location);
 		}
 
-		public static bool hasInterstitial(CBLocation location) => interstitials.Contains(location);
+		public static bool hasInterstitial(CBLocation location) => interstitials.Contains(location) && !noFill;
 
-		public static bool hasRewardedVideo(CBLocation location) => rewardedVideos.Contains(location);
+		public static bool hasRewardedVideo(CBLocation location) => rewardedVideos.Contains(location) && !noFill;
 
 		public static void showInterstitial(CBLocation location)
 		{
-			if (!interstitials.Remove(location)) return;
+			if (!hasInterstitial(location)) return;
+			interstitials.Remove(location);
 			Console.WriteLine("Chartboost shows an interstitial at " + location);
 			didCloseInterstitial?.Invoke(location);
 		}
 
 		public static void showRewardedVideo(CBLocation location)
 		{
-			if (!rewardedVideos.Contains(location) || shouldDisplayRewardedVideo?.Invoke(location) == false) return;
+			if (!hasRewardedVideo(location) || shouldDisplayRewardedVideo?.Invoke(location) == false) return;
 			rewardedVideos.Remove(location);
 			Console.WriteLine("Chartboost shows a rewarded video at " + location);
 			didDisplayRewardedVideo?.Invoke(location);

@@ -1,5 +1,6 @@
 // Stand-in for the Heyzap ads SDK: once started, a fetch makes one ad available and a show uses
-// it up. The host or a test may have the viewer skip the next incentivized video.
+// it up. The host or a test may leave the network with no ad to give (noFill), or have the viewer
+// skip the next incentivized video.
 using System;
 
 namespace Heyzap
@@ -7,6 +8,8 @@ namespace Heyzap
 	public static class HeyzapAds
 	{
 		internal static bool started;
+		/// <summary>Set by the host or a test: the network has no ad to give.</summary>
+		public static bool noFill;
 
 		public static void Start(string publisherId, int flags)
 		{
@@ -21,11 +24,11 @@ namespace Heyzap
 
 		public static void Fetch() => available |= HeyzapAds.started;
 
-		public static bool IsAvailable() => available;
+		public static bool IsAvailable() => available && !HeyzapAds.noFill;
 
 		public static void Show()
 		{
-			if (!available) return;
+			if (!IsAvailable()) return;
 			available = false;
 			Console.WriteLine("Heyzap shows an interstitial");
 		}
@@ -44,11 +47,11 @@ namespace Heyzap
 
 		public static void Fetch() => available |= HeyzapAds.started;
 
-		public static bool IsAvailable() => available;
+		public static bool IsAvailable() => available && !HeyzapAds.noFill;
 
 		public static void Show()
 		{
-			if (!available) return;
+			if (!IsAvailable()) return;
 			available = false;
 			string state = skipNext ? "incentivized_result_incomplete" : "incentivized_result_complete";
 			skipNext = false;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity Ads SDK (UnityEngine.Advertisements): a default video and placements that
-// are ready once initialized, and a show result that the host or a test may set for the next show.
+// are ready once initialized (while the network has ads to fill them), and a show result that the host or a test may set for the next show.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -15,6 +15,8 @@ namespace UnityEngine.Advertisements
 	{
 		/// <summary>What the next Show(placement, options) reports; it goes back to Finished after.</summary>
 		public static ShowResult nextResult = ShowResult.Finished;
+		/// <summary>Set by the host or a test: the network has no ad to give.</summary>
+		public static bool noFill;
 		public static bool isSupported => true;
 		public static bool isInitialized { get; private set; }
 
@@ -24,7 +26,7 @@ namespace UnityEngine.Advertisements
 			Console.WriteLine($"Unity Ads initialized with game ID {gameId}{(testMode ? " in test mode" : "")}");
 		}
 
-		public static bool IsReady(string placementId = null) => isInitialized;
+		public static bool IsReady(string placementId = null) => isInitialized && !noFill;
 
 		public static void Show()
 		{
