@@ -34,6 +34,9 @@ public class UM_InAppPurchaseManager
 		OnBillingConnectFinishedAction?.Invoke(new UM_BillingConnectionResult { isSuccess = true });
 	}
 
+	/// <summary>The store drops the connection, as when the device goes offline.</summary>
+	public void Disconnect() => IsConnected = false;
+
 	public bool IsProductPurchased(string id) => AndroidInAppPurchaseManager.Client.Inventory.owned.Contains(id);
 
 	public void Purchase(string id) => AndroidInAppPurchaseManager.Instance.Purchase(id);
