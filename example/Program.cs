@@ -36,7 +36,9 @@ static void Run(string[] words)
 			EngineHost.SendApplicationPause(words[0] == "pause");
 			return;
 		case "show":
-			foreach (var text in EngineHost.Scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Text>()).Where(t => t != null)) Console.WriteLine($"{PathOf(text.transform)}: {text.text}");
+			foreach (var g in EngineHost.Scene.Where(g => g.activeInHierarchy))
+				if (g.GetComponent<Text>() is Text text) Console.WriteLine($"{PathOf(g.transform)}: {text.text}");
+				else if (g.GetComponent<Image>()?.overrideSprite is Sprite sprite) Console.WriteLine($"{PathOf(g.transform)}: sprite {sprite.texture.width}x{sprite.texture.height}");
 			return;
 		case "set":
 			var (owner, type, field) = Find(words[1]);

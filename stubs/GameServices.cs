@@ -49,7 +49,7 @@ public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
 {
 	/// <summary>The account that signs in; the host names it.</summary>
 	public static string AccountName = "Player";
-	public static Action OnPlayerConnected, OnPlayerDisconnected;
+	public static event Action OnPlayerConnected, OnPlayerDisconnected;
 	public UM_ConnectionState ConnectionSate { get; private set; } = UM_ConnectionState.DISCONNECTED;
 	public UM_Player Player { get; private set; }
 	readonly Dictionary<string, long> best = new Dictionary<string, long>();
