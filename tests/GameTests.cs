@@ -22,11 +22,15 @@ public class GameTests
 		Play.Frames(2);
 		Assert.Equal("Connected", board.PlayerName.text);
 		Assert.Equal(64, board.PlayerIcon.overrideSprite.texture.width);
+		var sprite = board.PlayerIcon.overrideSprite;
+		Play.Frames(1);
+		Assert.Same(sprite, board.PlayerIcon.overrideSprite);
 		Services().Disconnect();
 		Assert.Equal("", board.PlayerName.text);
 		Play.Frames(1);
 		Assert.Equal("Disconnected", board.PlayerName.text);
-		Assert.Contains("[popup] Player Authed : ID: G:Sniper42 | Alias: Sniper42", Play.Log(Services().Connect));
+		// Only this scene's manager answers: the ones of earlier scenes let go of the events.
+		Assert.Single(Play.Log(Services().Connect).Split('\n'), l => l == "[popup] Player Authed : ID: G:Sniper42 | Alias: Sniper42");
 		Assert.Equal("Sniper42", board.PlayerName.text);
 	}
 

@@ -148,6 +148,10 @@ public class IntegrationManagerTests
 		Assert.Contains("scheduled in 3600 s: Hostage Rescue: The hostages need you!", log);
 		Assert.Contains("scheduled in 86400 s", log);
 		Assert.Contains("Notifications cancelled: 2", Play.Log(() => EngineHost.SendApplicationPause(false)));
+		Manager().hasLocalNotification = false;
+		log = Play.Log(() => EngineHost.SendApplicationPause(true));
+		Manager().hasLocalNotification = true;
+		Assert.DoesNotContain("scheduled", log);
 	}
 
 	[Fact]

@@ -378,9 +378,13 @@ public class IntegrationManager : MonoBehaviour
 	public void StartUnityAds()
 	{
 		string gameId = null;
-		// Only UnityAds_AndroidID is read here, on every platform. An empty value stops
-		// initialization with an error log.
+		// Each build reads its own platform's game ID. An empty value stops initialization with
+		// an error log.
+#if UNITY_IOS
+		gameId = UnityAds_iOSID;
+#else
 		gameId = UnityAds_AndroidID;
+#endif
 		if (string.IsNullOrEmpty(gameId))
 		{
 			UnityEngine.Debug.LogError("Failed to initialize Unity Ads. Game ID is null or empty.");
@@ -832,14 +836,17 @@ public class IntegrationManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Notifications are scheduled when the app pauses and all are cancelled when it resumes, so
-	/// they can only fire while the app is in the background.
+	/// While local notifications are on, they are scheduled when the app pauses; all are cancelled
+	/// when it resumes, so they can only fire while the app is in the background.
 	/// </summary>
 	public void OnApplicationPause(bool pauseStatus)
 	{
 		if (pauseStatus)
 		{
-			LocalNotifications();
+			if (hasLocalNotification)
+			{
+				LocalNotifications();
+			}
 		}
 		else
 		{

@@ -24,6 +24,13 @@ public class LeaderBoardManager : MonoBehaviour {
 		}
 	}
 
+	void OnDisable() {
+		UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+		UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+		GameCenterManager.OnAuthFinished -= OnAuthFinished;
+		GameCenterManager.OnScoreSubmitted -= OnScoreSubmitted;
+	}
+
 
 	private void OnPlayerConnected() {
 		// If Player is null on connect, the name text is left unchanged.
@@ -125,9 +132,9 @@ public class LeaderBoardManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Runs every frame while hasServices is set. Once SmallPhoto exists, a new sprite is built
-		// from it on every frame. Until then, isAvatarLoaded stops the load request from
-		// repeating.
+		// Runs every frame while hasServices is set. Once SmallPhoto exists, a sprite is built from
+		// it when the icon doesn't show that photo yet. Until then, isAvatarLoaded stops the load
+		// request from repeating.
 		if(hasServices){
 		if (SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED) {
 			if(SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.Player.SmallPhoto != null) {
@@ -135,7 +142,8 @@ public class LeaderBoardManager : MonoBehaviour {
 					Texture2D icon = SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.Player.SmallPhoto;
 					// The sprite covers the whole texture with a centred pivot at 100 pixels per
 					// unit, so a 64x64 photo gives a 0.64-unit sprite.
-					PlayerIcon.overrideSprite = Sprite.Create(icon , new Rect(0, 0, icon.width, icon.height), new Vector2(0.5f, 0.5f), 100);
+					if (PlayerIcon.overrideSprite == null || PlayerIcon.overrideSprite.texture != icon)
+						PlayerIcon.overrideSprite = Sprite.Create(icon , new Rect(0, 0, icon.width, icon.height), new Vector2(0.5f, 0.5f), 100);
 					
 				} else if (!isAvatarLoaded) {
 					this.isAvatarLoaded = true;
