@@ -241,12 +241,12 @@ public class IntegrationManager : MonoBehaviour
 		// runs only on the kept copy.
 		if (!ObjCreated)
 		{
-			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			UnityEngine.Object.DontDestroyOnLoad(gameObject);
 			ObjCreated = true;
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 
@@ -283,23 +283,23 @@ public class IntegrationManager : MonoBehaviour
 		}
 		if (hasInappPurchases)
 		{
-			UM_InAppPurchaseManager.Client.OnBillingConnectFinishedAction = (Action<UM_BillingConnectionResult>)Delegate.Combine(UM_InAppPurchaseManager.Client.OnBillingConnectFinishedAction, new Action<UM_BillingConnectionResult>(OnConnectFinished));
+			UM_InAppPurchaseManager.Client.OnBillingConnectFinishedAction += OnConnectFinished;
 			UM_InAppPurchaseManager.Client.Connect();
 			// This registration covers results that arrive before any purchase method is called.
-			UM_InAppPurchaseManager.Client.OnPurchaseFinished = (Action<UM_PurchaseResult>)Delegate.Combine(UM_InAppPurchaseManager.Client.OnPurchaseFinished, new Action<UM_PurchaseResult>(OnPurchaseFlowFinishedAction));
+			UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
 		}
 		if (hasChartboostAds)
 		{
 			StartChartboost();
-			ChartboostSDK.Chartboost.didInitialize = (Action<bool>)Delegate.Combine(ChartboostSDK.Chartboost.didInitialize, new Action<bool>(didInitialize));
-			ChartboostSDK.Chartboost.didFailToLoadRewardedVideo = (Action<ChartboostSDK.CBLocation, ChartboostSDK.CBImpressionError>)Delegate.Combine(ChartboostSDK.Chartboost.didFailToLoadRewardedVideo, new Action<ChartboostSDK.CBLocation, ChartboostSDK.CBImpressionError>(didFailToLoadRewardedVideo));
-			ChartboostSDK.Chartboost.didDismissRewardedVideo = (Action<ChartboostSDK.CBLocation>)Delegate.Combine(ChartboostSDK.Chartboost.didDismissRewardedVideo, new Action<ChartboostSDK.CBLocation>(didDismissRewardedVideo));
-			ChartboostSDK.Chartboost.didCloseRewardedVideo = (Action<ChartboostSDK.CBLocation>)Delegate.Combine(ChartboostSDK.Chartboost.didCloseRewardedVideo, new Action<ChartboostSDK.CBLocation>(didCloseRewardedVideo));
-			ChartboostSDK.Chartboost.didClickRewardedVideo = (Action<ChartboostSDK.CBLocation>)Delegate.Combine(ChartboostSDK.Chartboost.didClickRewardedVideo, new Action<ChartboostSDK.CBLocation>(didClickRewardedVideo));
-			ChartboostSDK.Chartboost.didCacheRewardedVideo = (Action<ChartboostSDK.CBLocation>)Delegate.Combine(ChartboostSDK.Chartboost.didCacheRewardedVideo, new Action<ChartboostSDK.CBLocation>(didCacheRewardedVideo));
-			ChartboostSDK.Chartboost.shouldDisplayRewardedVideo = (Func<ChartboostSDK.CBLocation, bool>)Delegate.Combine(ChartboostSDK.Chartboost.shouldDisplayRewardedVideo, new Func<ChartboostSDK.CBLocation, bool>(shouldDisplayRewardedVideo));
-			ChartboostSDK.Chartboost.didCompleteRewardedVideo = (Action<ChartboostSDK.CBLocation, int>)Delegate.Combine(ChartboostSDK.Chartboost.didCompleteRewardedVideo, new Action<ChartboostSDK.CBLocation, int>(didCompleteRewardedVideo));
-			ChartboostSDK.Chartboost.didDisplayRewardedVideo = (Action<ChartboostSDK.CBLocation>)Delegate.Combine(ChartboostSDK.Chartboost.didDisplayRewardedVideo, new Action<ChartboostSDK.CBLocation>(didDisplayRewardedVideo));
+			ChartboostSDK.Chartboost.didInitialize += didInitialize;
+			ChartboostSDK.Chartboost.didFailToLoadRewardedVideo += didFailToLoadRewardedVideo;
+			ChartboostSDK.Chartboost.didDismissRewardedVideo += didDismissRewardedVideo;
+			ChartboostSDK.Chartboost.didCloseRewardedVideo += didCloseRewardedVideo;
+			ChartboostSDK.Chartboost.didClickRewardedVideo += didClickRewardedVideo;
+			ChartboostSDK.Chartboost.didCacheRewardedVideo += didCacheRewardedVideo;
+			ChartboostSDK.Chartboost.shouldDisplayRewardedVideo += shouldDisplayRewardedVideo;
+			ChartboostSDK.Chartboost.didCompleteRewardedVideo += didCompleteRewardedVideo;
+			ChartboostSDK.Chartboost.didDisplayRewardedVideo += didDisplayRewardedVideo;
 		}
 		// Connect is called only when services are enabled and not already connected.
 		if (hasServices && UM_GameServiceManager.Instance.ConnectionSate != UM_ConnectionState.CONNECTED)
@@ -309,8 +309,8 @@ public class IntegrationManager : MonoBehaviour
 		// banner stays 0 unless StartAdmob ran and stored the handle from CreateAdBanner.
 		ShowBanner();
 		// These two close handlers are registered whatever the has flags say.
-		UM_AdManager.OnInterstitialClosed = (Action)Delegate.Combine(UM_AdManager.OnInterstitialClosed, new Action(InterstetialsClosed));
-		ChartboostSDK.Chartboost.didCloseInterstitial = (Action<ChartboostSDK.CBLocation>)Delegate.Combine(ChartboostSDK.Chartboost.didCloseInterstitial, new Action<ChartboostSDK.CBLocation>(ClosedChartboostInterstitials));
+		UM_AdManager.OnInterstitialClosed += InterstetialsClosed;
+		ChartboostSDK.Chartboost.didCloseInterstitial += ClosedChartboostInterstitials;
 	}
 
 	/// <summary>
@@ -721,7 +721,7 @@ public class IntegrationManager : MonoBehaviour
 		// The handler unregisters itself before it reads the result, so one finished purchase
 		// removes one registration. Purchase_Consumable, Purchase_NonConsumable and TestPurchase
 		// add it again before every purchase so the next result is still reported.
-		UM_InAppPurchaseManager.Client.OnPurchaseFinished = (Action<UM_PurchaseResult>)Delegate.Remove(UM_InAppPurchaseManager.Client.OnPurchaseFinished, new Action<UM_PurchaseResult>(OnPurchaseFlowFinishedAction));
+		UM_InAppPurchaseManager.Client.OnPurchaseFinished -= OnPurchaseFlowFinishedAction;
 		if (result.isSuccess)
 		{
 			if (NeedPopup)
@@ -747,7 +747,7 @@ public class IntegrationManager : MonoBehaviour
 	{
 		if (UM_InAppPurchaseManager.Client.IsConnected)
 		{
-			UM_InAppPurchaseManager.Client.OnPurchaseFinished = (Action<UM_PurchaseResult>)Delegate.Combine(UM_InAppPurchaseManager.Client.OnPurchaseFinished, new Action<UM_PurchaseResult>(OnPurchaseFlowFinishedAction));
+			UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
 			// This goes straight to the Android manager with a fixed test product ID.
 			AndroidInAppPurchaseManager.Instance.Purchase("android.test.Purchased");
 		}
@@ -779,7 +779,7 @@ public class IntegrationManager : MonoBehaviour
 			}
 			else
 			{
-				UM_InAppPurchaseManager.Client.OnPurchaseFinished = (Action<UM_PurchaseResult>)Delegate.Combine(UM_InAppPurchaseManager.Client.OnPurchaseFinished, new Action<UM_PurchaseResult>(OnPurchaseFlowFinishedAction));
+				UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
 				UM_InAppPurchaseManager.Client.Purchase(InAppID);
 			}
 		}
@@ -797,7 +797,7 @@ public class IntegrationManager : MonoBehaviour
 	{
 		if (UM_InAppPurchaseManager.Client.IsConnected)
 		{
-			UM_InAppPurchaseManager.Client.OnPurchaseFinished = (Action<UM_PurchaseResult>)Delegate.Combine(UM_InAppPurchaseManager.Client.OnPurchaseFinished, new Action<UM_PurchaseResult>(OnPurchaseFlowFinishedAction));
+			UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
 			UM_InAppPurchaseManager.Client.Purchase(InAppID);
 		}
 		else if (NeedPopup)
@@ -831,7 +831,7 @@ public class IntegrationManager : MonoBehaviour
 	private void LoadLaunchNotification()
 	{
 		// The handler is attached before the ID is requested, so the callback is not missed.
-		Singleton<AndroidNotificationManager>.Instance.OnNotificationIdLoaded = (Action<int>)Delegate.Combine(Singleton<AndroidNotificationManager>.Instance.OnNotificationIdLoaded, new Action<int>(OnNotificationIdLoaded));
+		Singleton<AndroidNotificationManager>.Instance.OnNotificationIdLoaded += OnNotificationIdLoaded;
 		Singleton<AndroidNotificationManager>.Instance.LocadAppLaunchNotificationId();
 	}
 
