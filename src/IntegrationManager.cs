@@ -377,13 +377,12 @@ public class IntegrationManager : MonoBehaviour
 
 	public void StartUnityAds()
 	{
-		string gameId = null;
 		// Each build reads its own platform's game ID. An empty value stops initialization with
 		// an error log.
 #if UNITY_IOS
-		gameId = UnityAds_iOSID;
+		string gameId = UnityAds_iOSID;
 #else
-		gameId = UnityAds_AndroidID;
+		string gameId = UnityAds_AndroidID;
 #endif
 		if (string.IsNullOrEmpty(gameId))
 		{
@@ -476,32 +475,32 @@ public class IntegrationManager : MonoBehaviour
 			UnityEngine.Debug.Log("Video completed. User rewarded credits.");
 			if (NeedPopup)
 			{
-				GameObject gameObject3 = UnityEngine.Object.Instantiate(PopUpObj);
-				gameObject3.name = "MyPopup";
+				GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+				popup.name = "MyPopup";
 				// Passing false to SetParent keeps the prefab's local layout instead of its world
 				// position under the canvas.
-				gameObject3.transform.SetParent(CanvasObj.transform, false);
-				gameObject3.GetComponent<PopUp>().setPopUp("Get your reward", "You have completed the video, collect your reward of (Unity)", "Collect", "ok");
+				popup.transform.SetParent(CanvasObj.transform, false);
+				popup.GetComponent<PopUp>().setPopUp("Get your reward", "You have completed the video, collect your reward of (Unity)", "Collect", "ok");
 			}
 			break;
 		case ShowResult.Skipped:
 			UnityEngine.Debug.LogWarning("Video was skipped.");
 			if (NeedPopup)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(PopUpObj);
-				gameObject2.name = "MyPopup";
-				gameObject2.transform.SetParent(CanvasObj.transform, false);
-				gameObject2.GetComponent<PopUp>().setPopUp("Video Skipped", "You have skipped the video, try again (Unity) ", "OK", "ok");
+				GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+				popup.name = "MyPopup";
+				popup.transform.SetParent(CanvasObj.transform, false);
+				popup.GetComponent<PopUp>().setPopUp("Video Skipped", "You have skipped the video, try again (Unity) ", "OK", "ok");
 			}
 			break;
 		case ShowResult.Failed:
 			UnityEngine.Debug.LogError("Video failed to show.");
 			if (NeedPopup)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-				gameObject.name = "MyPopup";
-				gameObject.transform.SetParent(CanvasObj.transform, false);
-				gameObject.GetComponent<PopUp>().setPopUp("Video Failed", "Check you internet connection (Unity)", "OK", "ok");
+				GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+				popup.name = "MyPopup";
+				popup.transform.SetParent(CanvasObj.transform, false);
+				popup.GetComponent<PopUp>().setPopUp("Video Failed", "Check you internet connection (Unity)", "OK", "ok");
 			}
 			break;
 		}
@@ -579,17 +578,17 @@ public class IntegrationManager : MonoBehaviour
 			{
 				if (adState.Equals("incentivized_result_complete") && NeedPopup)
 				{
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(PopUpObj);
-					gameObject2.name = "MyPopup";
-					gameObject2.transform.SetParent(CanvasObj.transform, false);
-					gameObject2.GetComponent<PopUp>().setPopUp("Get your reward", "You have completed the video, collect your reward of (Heyzap)", "Collect", "ok");
+					GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+					popup.name = "MyPopup";
+					popup.transform.SetParent(CanvasObj.transform, false);
+					popup.GetComponent<PopUp>().setPopUp("Get your reward", "You have completed the video, collect your reward of (Heyzap)", "Collect", "ok");
 				}
 				if (adState.Equals("incentivized_result_incomplete") && NeedPopup)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-					gameObject.name = "MyPopup";
-					gameObject.transform.SetParent(CanvasObj.transform, false);
-					gameObject.GetComponent<PopUp>().setPopUp("Video incompleted", "Check you internet connection (heyzapp)", "OK", "ok");
+					GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+					popup.name = "MyPopup";
+					popup.transform.SetParent(CanvasObj.transform, false);
+					popup.GetComponent<PopUp>().setPopUp("Video incompleted", "Check you internet connection (heyzapp)", "OK", "ok");
 				}
 			};
 			HZIncentivizedAd.SetDisplayListener(adDisplayListener);
@@ -601,10 +600,10 @@ public class IntegrationManager : MonoBehaviour
 			// rewarded video, if one is ready.
 			if (NeedPopup)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-				gameObject.name = "MyPopup";
-				gameObject.transform.SetParent(CanvasObj.transform, false);
-				gameObject.GetComponent<PopUp>().setPopUp("Video Unavailable", "Check you internet connection (heyzapp)", "OK", "ok");
+				GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+				popup.name = "MyPopup";
+				popup.transform.SetParent(CanvasObj.transform, false);
+				popup.GetComponent<PopUp>().setPopUp("Video Unavailable", "Check you internet connection (heyzapp)", "OK", "ok");
 			}
 			ShowUnityAds_RewardedVideo();
 			MonoBehaviour.print("Show unity Rewarded Video Instead of heyzap");
@@ -672,10 +671,10 @@ public class IntegrationManager : MonoBehaviour
 		}
 		else
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-			gameObject.name = "MyPopup";
-			gameObject.transform.SetParent(CanvasObj.transform, false);
-			gameObject.GetComponent<PopUp>().setPopUp("Video Not Available", "Please Check your Internet Connection", "OK", "ok");
+			GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+			popup.name = "MyPopup";
+			popup.transform.SetParent(CanvasObj.transform, false);
+			popup.GetComponent<PopUp>().setPopUp("Video Not Available", "Please Check your Internet Connection", "OK", "ok");
 		}
 	}
 
@@ -701,18 +700,18 @@ public class IntegrationManager : MonoBehaviour
 		{
 			if (NeedPopup)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-				gameObject.name = "MyPopup";
-				gameObject.transform.SetParent(CanvasObj.transform, false);
-				gameObject.GetComponent<PopUp>().setPopUp("Billing Initiated Success", "Successful to purchased (inapp)", "OK", "ok");
+				GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+				popup.name = "MyPopup";
+				popup.transform.SetParent(CanvasObj.transform, false);
+				popup.GetComponent<PopUp>().setPopUp("Billing Initiated Success", "Successful to purchased (inapp)", "OK", "ok");
 			}
 		}
 		else if (NeedPopup)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(PopUpObj);
-			gameObject2.name = "MyPopup";
-			gameObject2.transform.SetParent(CanvasObj.transform, false);
-			gameObject2.GetComponent<PopUp>().setPopUp("Billing Initiated Failed", "Failed to purchased (inapp)", "OK", "ok");
+			GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+			popup.name = "MyPopup";
+			popup.transform.SetParent(CanvasObj.transform, false);
+			popup.GetComponent<PopUp>().setPopUp("Billing Initiated Failed", "Failed to purchased (inapp)", "OK", "ok");
 		}
 	}
 
@@ -726,20 +725,18 @@ public class IntegrationManager : MonoBehaviour
 		{
 			if (NeedPopup)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-				gameObject.name = "MyPopup";
-				gameObject.transform.SetParent(CanvasObj.transform, false);
-				string @string = "Successful purchased: " + result.product.id + " =>Success (Inapp)";
-				gameObject.GetComponent<PopUp>().setPopUp("Purchase success", @string, "OK", "ok");
+				GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+				popup.name = "MyPopup";
+				popup.transform.SetParent(CanvasObj.transform, false);
+				popup.GetComponent<PopUp>().setPopUp("Purchase success", "Successful purchased: " + result.product.id + " =>Success (Inapp)", "OK", "ok");
 			}
 		}
 		else if (NeedPopup)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(PopUpObj);
-			gameObject2.name = "MyPopup";
-			gameObject2.transform.SetParent(CanvasObj.transform, false);
-			string string2 = "Successful purchased: " + result.product.id + " =>Failed (Inapp)";
-			gameObject2.GetComponent<PopUp>().setPopUp("Purchase Failed", string2, "OK", "ok");
+			GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+			popup.name = "MyPopup";
+			popup.transform.SetParent(CanvasObj.transform, false);
+			popup.GetComponent<PopUp>().setPopUp("Purchase Failed", "Successful purchased: " + result.product.id + " =>Failed (Inapp)", "OK", "ok");
 		}
 	}
 
@@ -753,11 +750,10 @@ public class IntegrationManager : MonoBehaviour
 		}
 		else if (NeedPopup)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-			gameObject.name = "MyPopup";
-			gameObject.transform.SetParent(CanvasObj.transform, false);
-			string @string = "Inapp manager not initiated (Inapp)";
-			gameObject.GetComponent<PopUp>().setPopUp("Error", @string, "OK", "ok");
+			GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+			popup.name = "MyPopup";
+			popup.transform.SetParent(CanvasObj.transform, false);
+			popup.GetComponent<PopUp>().setPopUp("Error", "Inapp manager not initiated (Inapp)", "OK", "ok");
 		}
 	}
 
@@ -770,11 +766,10 @@ public class IntegrationManager : MonoBehaviour
 			{
 				if (NeedPopup)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-					gameObject.name = "MyPopup";
-					gameObject.transform.SetParent(CanvasObj.transform, false);
-					string @string = "You have already purchased this product: " + InAppID + " (Inapp)";
-					gameObject.GetComponent<PopUp>().setPopUp("Already purchased", @string, "OK", "ok");
+					GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+					popup.name = "MyPopup";
+					popup.transform.SetParent(CanvasObj.transform, false);
+					popup.GetComponent<PopUp>().setPopUp("Already purchased", "You have already purchased this product: " + InAppID + " (Inapp)", "OK", "ok");
 				}
 			}
 			else
@@ -785,11 +780,10 @@ public class IntegrationManager : MonoBehaviour
 		}
 		else if (NeedPopup)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(PopUpObj);
-			gameObject2.name = "MyPopup";
-			gameObject2.transform.SetParent(CanvasObj.transform, false);
-			string string2 = "Inapp manager not initiated (Inapp)";
-			gameObject2.GetComponent<PopUp>().setPopUp("Error", string2, "OK", "ok");
+			GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+			popup.name = "MyPopup";
+			popup.transform.SetParent(CanvasObj.transform, false);
+			popup.GetComponent<PopUp>().setPopUp("Error", "Inapp manager not initiated (Inapp)", "OK", "ok");
 		}
 	}
 
@@ -802,21 +796,18 @@ public class IntegrationManager : MonoBehaviour
 		}
 		else if (NeedPopup)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-			gameObject.name = "MyPopup";
-			gameObject.transform.SetParent(CanvasObj.transform, false);
-			string @string = "Inapp manager not initiated (Inapp)";
-			gameObject.GetComponent<PopUp>().setPopUp("Error", @string, "OK", "ok");
+			GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+			popup.name = "MyPopup";
+			popup.transform.SetParent(CanvasObj.transform, false);
+			popup.GetComponent<PopUp>().setPopUp("Error", "Inapp manager not initiated (Inapp)", "OK", "ok");
 		}
 	}
 
 	public string getLocalizePrice(string ProductID)
 	{
-		string result = string.Empty;
 		// This reads the Android inventory directly. The product's details must already be loaded
 		// there.
-		result = AndroidInAppPurchaseManager.Client.Inventory.GetProductDetails(ProductID).LocalizedPrice;
-		return result;
+		return AndroidInAppPurchaseManager.Client.Inventory.GetProductDetails(ProductID).LocalizedPrice;
 	}
 
 	public void LocalNotifications()
@@ -859,11 +850,10 @@ public class IntegrationManager : MonoBehaviour
 		// Only IDs of 1 or more count as a launch from a notification.
 		if (NeedPopup && notificationid >= 1)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(PopUpObj);
-			gameObject.name = "MyPopup";
-			gameObject.transform.SetParent(CanvasObj.transform, false);
-			string @string = "App was laucnhed with notification id: " + notificationid + " (Local Notifications)";
-			gameObject.GetComponent<PopUp>().setPopUp("Notification ", @string, "OK", "ok");
+			GameObject popup = UnityEngine.Object.Instantiate(PopUpObj);
+			popup.name = "MyPopup";
+			popup.transform.SetParent(CanvasObj.transform, false);
+			popup.GetComponent<PopUp>().setPopUp("Notification ", "App was laucnhed with notification id: " + notificationid + " (Local Notifications)", "OK", "ok");
 		}
 	}
 
