@@ -16,7 +16,7 @@ public class UIController : MonoBehaviour {
 			{
 				// Searches again on each access while no instance exists, and stays null if none
 				// is in the scene.
-				_instance = _instance = FindObjectOfType(typeof(UIController)) as UIController;
+				_instance = FindObjectOfType(typeof(UIController)) as UIController;
 			}
 			return _instance;
 		}
